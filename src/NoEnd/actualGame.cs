@@ -117,7 +117,7 @@ namespace dalvavia
             set
             {
                 ActualGame.mscore = value;
-                ActualGame.scoreClef = welneza.DrawingInterface.GetClef(ActualGame.mscore);
+                ActualGame.scoreClef = DrawingInterface.GetClef(ActualGame.mscore);
             }
         }
         public static int playerMain = -1;

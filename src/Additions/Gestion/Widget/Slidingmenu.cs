@@ -22,6 +22,8 @@ namespace welneza
         private MenuChanged menuChanged;
         private MenuClick menuClick;
         public int align = 0;
+        //largeur fixe du menu glissant
+        protected const int FixedWith = 305;
 
         protected System.Collections.Generic.Dictionary<string, menuItem> LstMenuItem = new System.Collections.Generic.Dictionary<string, menuItem>();
 
@@ -517,7 +519,7 @@ namespace welneza
             int screenWidth = width;
             int screenHeight = height;
 
-            int decalMax = 305;
+            int decalMax = FixedWith;
             int decalImg = System.Convert.ToInt32(decalMax * backgroundScale) + DrawingItfc.Xmargin + DrawingItfc.Xmargin169 * 2;
             if (texteDefilant != -1 && backgroundAlpha > 0.8f)
             {

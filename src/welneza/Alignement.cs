@@ -1,0 +1,11 @@
+namespace dalvavia
+{
+    /// <summary>
+    /// Alignement horizontal d'un texte (a gauche sinon)
+    /// </summary>
+    public enum Alignement
+    {
+        CENTRE,
+        DROITE
+    }
+}
