@@ -443,6 +443,10 @@ namespace welneza
             {
                 multiMenu.KeyboardPressed(key);
             }
+            else if (statMenu.visible)
+            {
+                statMenu.KeyboardPressed(key);
+            }
             else if (finSoloMenu.visible)
             {
                 finSoloMenu.KeyboardPressed(key);

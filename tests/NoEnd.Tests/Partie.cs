@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Reflection;
+using dalvavia;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Storage;
+using welneza;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NoEnd.Tests
+{
+    /// <summary>A game made as Program makes it, driven frame by frame, saving in a folder of its own.</summary>
+    public class Partie
+    {
+        public readonly gamewinxna Jeu;
+        public readonly string Sauvegardes;
+
+        public Partie(bool essai = true, string sauvegardes = null)
+        {
+            // what an earlier game left in the statics of the game and of the stand-in
+            Guide.Update();
+            Guide.Update();
+            foreach (Keys key in Keyboard.GetState().GetPressedKeys()) Keyboard.SetKey(key, false);
+            ActualGame.launched = false;
+            ActualGame.played = true;
+            ActualGame.playerMain = -1;
+            ActualGame.playerMainControler = -1;
+            ActualGame.MusiqueLanched = false;
+            ActualGame.showHightScore = false;
+            traductionEngine.Langue = 1;
+
+            Guide.SimulateTrialMode = essai;
+            Sauvegardes = sauvegardes ?? Path.Combine(Path.GetTempPath(), "noend-tests", Guid.NewGuid().ToString());
+            StorageContainer.SavedGamesRoot = Sauvegardes;
+            Jeu = new gamewinxna();
+        }
+
+        public string Config { get { return Path.Combine(Sauvegardes, "noend", "config.txt"); } }
+
+        /// <summary>START on pad 1 as the logos begin: the home menu, or the language menu on a first start.</summary>
+        public void Demarre()
+        {
+            Images(1);
+            Touche(Keys.F1);
+        }
+
+        public Slidingmenu Menu(string nom)
+        {
+            return Champ<Slidingmenu>(Jeu, nom);
+        }
+
+        public void Images(int n)
+        {
+            for (int i = 0; i < n; i++) Jeu.Tick();
+        }
+
+        public void Secondes(float s)
+        {
+            Images((int)(s * 60));
+        }
+
+        /// <summary>A key of the keyboard or of a pad (see the stand-in's Input.cs) pressed for two frames.</summary>
+        public void Touche(Keys key)
+        {
+            Keyboard.SetKey(key, true);
+            Images(2);
+            Keyboard.SetKey(key, false);
+            Images(30);
+        }
+
+        public static T Champ<T>(object objet, string nom)
+        {
+            for (Type type = objet.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo champ = type.GetField(nom, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (champ != null) return (T)champ.GetValue(objet);
+            }
+        }
+    }
+}
