@@ -18,7 +18,7 @@ namespace NoEnd.Tests
         public readonly gamewinxna Jeu;
         public readonly string Sauvegardes;
 
-        public Partie(bool essai = true, string sauvegardes = null)
+        public Partie(bool essai = true, string sauvegardes = null, string config = null)
         {
             // what an earlier game left in the statics of the game and of the stand-in
             Guide.Update();
@@ -35,6 +35,11 @@ namespace NoEnd.Tests
             Guide.SimulateTrialMode = essai;
             Sauvegardes = sauvegardes ?? Path.Combine(Path.GetTempPath(), "noend-tests", Guid.NewGuid().ToString());
             StorageContainer.SavedGamesRoot = Sauvegardes;
+            if (config != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Config));
+                File.WriteAllText(Config, config);
+            }
             Jeu = new gamewinxna();
         }
 
@@ -50,6 +55,24 @@ namespace NoEnd.Tests
         public Slidingmenu Menu(string nom)
         {
             return Champ<Slidingmenu>(Jeu, nom);
+        }
+
+        public jeux Jeux { get { return Jeu.j; } }
+
+        public joueur Joueur(int i)
+        {
+            return Jeu.j.Joueur[i];
+        }
+
+        /// <summary>Frames until the condition holds, at most the given seconds of game.</summary>
+        public bool Attend(Func<bool> condition, float secondes)
+        {
+            for (int i = 0; i < secondes * 60; i++)
+            {
+                if (condition()) return true;
+                Jeu.Tick();
+            }
+            return condition();
         }
 
         public void Images(int n)
