@@ -30,6 +30,9 @@ namespace NoEnd.Tests
             ActualGame.playerMainControler = -1;
             ActualGame.MusiqueLanched = false;
             ActualGame.showHightScore = false;
+            ActualGame.IsMulti = false;
+            ActualGame.IsChrono = false;
+            ActualGame.IsTraining = false;
             traductionEngine.Langue = 1;
 
             Guide.SimulateTrialMode = essai;
