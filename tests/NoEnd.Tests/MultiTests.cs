@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using dalvavia;
@@ -11,22 +10,14 @@ namespace NoEnd.Tests
     /// <summary>Jobs 6 and 7: survival and co-op, bought (the trial is turned off by the test), and the trial's answer.</summary>
     public class MultiTests
     {
-        static Partie Multijoueur(string config, int mode, params string[] cartesVides)
+        /// <summary>From the home menu: Mode Multijoueur, then its mode (0 survival, 1 co-op).</summary>
+        static void Multijoueur(Partie p, int mode)
         {
-            Partie p = new Partie(false, config: config);
-            p.Demarre();
-            foreach (string carte in cartesVides) p.Jeux.list_map[carte] = "30";
             p.Touche(Keys.Down);
             p.Touche(Keys.Enter);
             Assert.True(p.Menu("multiMenu").visible);
             for (int i = 0; i < mode; i++) p.Touche(Keys.Down);
             p.Touche(Keys.Enter);
-            return p;
-        }
-
-        static Dictionary<string, menuItem> Choix(Slidingmenu menu)
-        {
-            return Partie.Champ<Dictionary<string, menuItem>>(menu, "LstMenuItem");
         }
 
         static System.Drawing.Color Pixel(Partie p, int x, int y)
@@ -37,7 +28,9 @@ namespace NoEnd.Tests
         [Fact]
         public void EnSurvieLesDeuxManettesJouentChacuneSaMoitieEtLeDernierEnVieOuLePremierArriveGagne()
         {
-            Partie p = Multijoueur("1.0.0.0", 0);
+            Partie p = new Partie(false, config: "1.0.0.0");
+            p.Demarre();
+            Multijoueur(p, 0);
             Assert.True(ActualGame.IsChrono);
             p.Touche(Keys.F1);
             p.Touche(Keys.F2);
@@ -53,8 +46,8 @@ namespace NoEnd.Tests
             Keyboard.SetKey(Keys.Z, false);
             Assert.Equal(0, p.Joueur(0).nbVie);
             Assert.True(p.Joueur(1).nbVie > 0);
-            Assert.Equal("P2:Winner", Choix(resultat)["j1"].Texte);
-            Assert.Equal("P1:Loser", Choix(resultat)["j2"].Texte);
+            Assert.Equal("P2:Winner", Partie.Choix(resultat)["j1"].Texte);
+            Assert.Equal("P1:Loser", Partie.Choix(resultat)["j2"].Texte);
 
             // Recommencer: this time pad 2 jumps the hole and reaches the end first
             p.Jeux.list_map["multi"] = "30.s.015";
@@ -65,7 +58,7 @@ namespace NoEnd.Tests
             Assert.True(p.Attend(() => resultat.visible, 20));
             Keyboard.SetKey(Keys.Z, false);
             Assert.True(p.Joueur(0).nbVie > 0);
-            Assert.Equal("P2:Winner", Choix(resultat)["j1"].Texte);
+            Assert.Equal("P2:Winner", Partie.Choix(resultat)["j1"].Texte);
 
             p.Touche(Keys.Down);
             p.Touche(Keys.Enter);
@@ -78,10 +71,7 @@ namespace NoEnd.Tests
             Partie p = new Partie(false, config: "1.0.0.0");
             p.Demarre();
             p.Jeux.list_map["solo_1"] = "30.s.05";
-            p.Touche(Keys.Down);
-            p.Touche(Keys.Enter);
-            p.Touche(Keys.Down);
-            p.Touche(Keys.Enter);
+            Multijoueur(p, 1);
             joueur joueur = p.Joueur(0);
             Assert.False(ActualGame.IsChrono);
             Assert.Equal(-1, joueur.playerManette);
@@ -109,7 +99,7 @@ namespace NoEnd.Tests
             }
             Assert.True(p.Attend(() => fin.visible, 10));
             Assert.Equal("Defaite !", fin.Titre);
-            Assert.Equal("P2:" + joueur.score, Choix(fin)["score"].Texte);
+            Assert.Equal("P2:" + joueur.score, Partie.Choix(fin)["score"].Texte);
             Assert.Equal("1.0.0." + joueur.score, File.ReadAllText(p.Config));
         }
 
@@ -120,10 +110,7 @@ namespace NoEnd.Tests
             p.Demarre();
             for (int n = 3; n <= 30; n++) p.Jeux.list_map.Remove("solo_" + n);
             p.Jeux.list_map["solo_1"] = p.Jeux.list_map["solo_2"] = "30";
-            p.Touche(Keys.Down);
-            p.Touche(Keys.Enter);
-            p.Touche(Keys.Down);
-            p.Touche(Keys.Enter);
+            Multijoueur(p, 1);
             p.Touche(Keys.F1);
             Assert.True(p.Attend(() => ActualGame.Map == "solo_2", 10));
             Assert.Equal(-1, p.Joueur(0).playerManette);

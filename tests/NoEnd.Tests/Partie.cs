@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using dalvavia;
@@ -95,6 +96,11 @@ namespace NoEnd.Tests
             Images(2);
             Keyboard.SetKey(key, false);
             Images(30);
+        }
+
+        public static Dictionary<string, menuItem> Choix(Slidingmenu menu)
+        {
+            return Champ<Dictionary<string, menuItem>>(menu, "LstMenuItem");
         }
 
         public static T Champ<T>(object objet, string nom)

@@ -57,7 +57,7 @@ namespace NoEnd.Tests
             p.Touche(Keys.Enter);
             Assert.True(p.Attend(() => ActualGame.Map == "solo_2", 10));
             Assert.Equal("1.1.0.0", File.ReadAllText(p.Config));
-            Assert.True(Choix(p.Menu("selNiveauMenu"))["launch_solo_2"].enabled);
+            Assert.True(Partie.Choix(p.Menu("selNiveauMenu"))["launch_solo_2"].enabled);
 
             Assert.True(p.Attend(() => p.Menu("finSoloMenu").visible, 10));
             Assert.Equal("Victoire !", p.Menu("finSoloMenu").Titre);
@@ -77,11 +77,6 @@ namespace NoEnd.Tests
             Assert.Equal("1.4.0.0", File.ReadAllText(p.Config));
         }
 
-        static Dictionary<string, menuItem> Choix(Slidingmenu menu)
-        {
-            return Partie.Champ<Dictionary<string, menuItem>>(menu, "LstMenuItem");
-        }
-
         [Fact]
         public void LEntrainementOffreLesNiveauxAtteintsLesJoueSansViesEtRevientALaGrille()
         {
@@ -92,7 +87,7 @@ namespace NoEnd.Tests
             p.Touche(Keys.Enter);
             Slidingmenu grille = p.Menu("selNiveauMenu");
             Assert.True(grille.visible);
-            Assert.Equal(new[] { "1", "2", "3" }, Choix(grille).Values.Where(c => c.enabled).Select(c => c.Texte));
+            Assert.Equal(new[] { "1", "2", "3" }, Partie.Choix(grille).Values.Where(c => c.enabled).Select(c => c.Texte));
 
             p.Jeux.list_map["solo_3"] = "30";
             p.Jeux.list_map["solo_1"] = "30.s.05";
@@ -166,7 +161,7 @@ namespace NoEnd.Tests
             p.Touche(Keys.Enter);
             p.Touche(Keys.Down);
             p.Touche(Keys.Enter);
-            Dictionary<string, menuItem> record = Choix(p.Menu("statMenu"));
+            Dictionary<string, menuItem> record = Partie.Choix(p.Menu("statMenu"));
             Assert.Equal("Single: 1200", record["score_solo"].Texte);
             Assert.Equal("Co-op: 800", record["score_coop"].Texte);
 
