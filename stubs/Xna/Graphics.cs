@@ -133,10 +133,16 @@ namespace Microsoft.Xna.Framework.Graphics
                 // libgdiplus blurs a small image that it stretches: a small one is kept enlarged, pixel by pixel
                 Scale = Math.Max(1, 32 / Math.Min(Width, Height));
                 Bitmap = new Bitmap(Width * Scale, Height * Scale, PixelFormat.Format32bppPArgb);
-                using (DrawingGraphics g = DrawingGraphics.FromImage(Bitmap)) g.DrawImageUnscaled(image, 0, 0);
-                for (int x = 0; Scale > 1 && x < Bitmap.Width; x++)
+                if (Scale == 1)
                 {
-                    for (int y = 0; y < Bitmap.Height; y++) Bitmap.SetPixel(x, y, image.GetPixel(x / Scale, y / Scale));
+                    using (DrawingGraphics g = DrawingGraphics.FromImage(Bitmap)) g.DrawImage(image, 0, 0, Width, Height);
+                }
+                else
+                {
+                    for (int x = 0; x < Bitmap.Width; x++)
+                    {
+                        for (int y = 0; y < Bitmap.Height; y++) Bitmap.SetPixel(x, y, image.GetPixel(x / Scale, y / Scale));
+                    }
                 }
             }
         }
