@@ -63,6 +63,13 @@ namespace NoEnd.Tests
 
         public jeux Jeux { get { return Jeu.j; } }
 
+        /// <summary>The story cut to two empty levels: the end of solo_2 ends it.</summary>
+        public void HistoireDeDeuxNiveauxVides()
+        {
+            for (int n = 3; n <= 30; n++) Jeux.list_map.Remove("solo_" + n);
+            Jeux.list_map["solo_1"] = Jeux.list_map["solo_2"] = "30";
+        }
+
         public joueur Joueur(int i)
         {
             return Jeu.j.Joueur[i];

@@ -51,8 +51,7 @@ namespace NoEnd.Tests
         {
             Partie p = new Partie(false, config: "1.0.0.0");
             p.Demarre();
-            for (int n = 3; n <= 30; n++) p.Jeux.list_map.Remove("solo_" + n);
-            p.Jeux.list_map["solo_1"] = p.Jeux.list_map["solo_2"] = "30";
+            p.HistoireDeDeuxNiveauxVides();
             p.Touche(Keys.Enter);
             p.Touche(Keys.Enter);
             Assert.True(p.Attend(() => ActualGame.Map == "solo_2", 10));
