@@ -138,8 +138,8 @@ namespace welneza
                     CheckGamePadBoutons(GamePad.GetState(m_PlayerNumber).Buttons, iPlayerNumber);
                     CheckGamePadDir(GamePad.GetState(m_PlayerNumber).Triggers, GamePad.GetState(m_PlayerNumber).ThumbSticks, GamePad.GetState(m_PlayerNumber).DPad, iPlayerNumber);
 
-                    StickGaucheX[iPlayerNumber] = GamePad.GetState(m_PlayerNumber).ThumbSticks.Left.X;
-                    StickGaucheY[iPlayerNumber] = -GamePad.GetState(m_PlayerNumber).ThumbSticks.Left.Y;
+                    if (StickGaucheX[iPlayerNumber] == 0) StickGaucheX[iPlayerNumber] = GamePad.GetState(m_PlayerNumber).ThumbSticks.Left.X;
+                    if (StickGaucheY[iPlayerNumber] == 0) StickGaucheY[iPlayerNumber] = GamePad.GetState(m_PlayerNumber).ThumbSticks.Left.Y;
 
                 }
                 else
@@ -167,7 +167,7 @@ namespace welneza
                         KeyboardState keyboard_player= Keyboard.GetState();
                        
 
-                        StickGaucheY[iPlayerNumber] = 0;
+                        if (!player_gp.IsConnected) StickGaucheY[iPlayerNumber] = 0;
                         if (checkKeyboard(Keys.Up, keyboard_player, player_kb1))
                         {
                             StickGaucheY[iPlayerNumber] = 1;
@@ -180,7 +180,7 @@ namespace welneza
                             }
 
                         }
-                        StickGaucheX[iPlayerNumber] = 0;
+                        if (!player_gp.IsConnected) StickGaucheX[iPlayerNumber] = 0;
                         if (checkKeyboard(Keys.Left, keyboard_player, player_kb1))
                         {
                             StickGaucheX[iPlayerNumber] = -1;

@@ -57,13 +57,15 @@ namespace NoEnd.Tests
             Assert.True(p.Menu("startMenu").visible);
             Assert.False(p.Menu("langueMenu").visible);
 
-            File.WriteAllText(p.Config, "0.3.1200.800");
+            // best scores beyond 32767, as the 10000 points of a victory soon give
+            File.WriteAllText(p.Config, "0.3.40000.36000");
             Partie suivante = new Partie(sauvegardes: p.Sauvegardes);
             suivante.Demarre();
             Assert.True(suivante.Menu("startMenu").visible);
             Assert.False(suivante.Menu("langueMenu").visible);
             Assert.Equal(0, traductionEngine.Langue);
-            Assert.Equal(1200, ActualGame.scoreSolo);
+            Assert.Equal(40000, ActualGame.scoreSolo);
+            Assert.Equal(36000, Partie.Champ<int>(suivante.Jeu, "scoreMulti"));
         }
 
         [Fact]

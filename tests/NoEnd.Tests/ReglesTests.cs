@@ -74,8 +74,9 @@ namespace NoEnd.Tests
             menu.AddMenuItem(new menuItem("Deux", "deux", false));
             menu.AddMenuItemText(new menuItem("Texte", "texte"));
             menu.AddMenuItem(new menuItem("Trois", "trois"));
-            List<string> clics = new List<string>();
+            List<string> clics = new List<string>(), changements = new List<string>();
             menu.MenuClickEvent += (texte, nom, touche) => clics.Add(nom);
+            menu.MenuChangedEvent += (texte, nom) => changements.Add(nom);
             menu.ShowMenu();
 
             menu.KeyboardPressed("Down");
@@ -85,6 +86,19 @@ namespace NoEnd.Tests
             menu.KeyboardPressed("Up");
             menu.BoutonPressed("2Start");
             Assert.Equal(new[] { "trois", "un", "trois" }, clics);
+            Assert.Equal(new[] { "trois", "un", "trois" }, changements);
+
+            // the selected choice turned off takes no click, from the keyboard nor from a pad
+            menu.ChangeEnabledMenuItem("trois", false);
+            menu.KeyboardPressed("Enter");
+            menu.BoutonPressed("1A");
+            Assert.Equal(3, clics.Count);
+
+            // a menu of texts alone shows
+            Slidingmenu textes = new Slidingmenu(null, null, "Record");
+            textes.AddMenuItemText(new menuItem("Mode Solo: 0", "score_solo"));
+            textes.ShowMenu();
+            Assert.True(textes.visible);
         }
 
         [Fact]

@@ -924,6 +924,7 @@ namespace welneza
                 dalvavia.ActualGame.scoreSolo = 0;
                 scoreMulti = 0;
                 if (showLangueMenu) langueMenu.ShowMenu();
+                container.Dispose();
                 return Result;
             }
 
@@ -938,10 +939,10 @@ namespace welneza
 
                 dalvavia.traductionEngine.Langue = Convert.ToInt16(sp[0]);
                 niveauSolo = Convert.ToInt16(sp[1]);
-                dalvavia.ActualGame.scoreSolo = Convert.ToInt16(sp[2]);
+                dalvavia.ActualGame.scoreSolo = Convert.ToInt32(sp[2]);
                 try
                 {
-                    scoreMulti = Convert.ToInt16(sp[3]);
+                    scoreMulti = Convert.ToInt32(sp[3]);
                 }
                 catch
                 {

@@ -168,7 +168,7 @@ namespace welneza
             switch (key)
             {
                 case "Enter":
-                    if (menuClick != null && !desactiveEnter) 
+                    if (menuClick != null && !desactiveEnter && selectedMenu.enabled && selectedMenu.clickable) 
                         menuClick(selectedMenu.Texte, selectedMenu.Nom,key);
                     break;
                 case "Down":
@@ -328,7 +328,7 @@ namespace welneza
             if (LstMenuItem.Count == 0) return;
 
             texteDefilantScroll = 0;
-            selectedMenu = LstMenuItem[defaultmenu];
+            if (defaultmenu != "") selectedMenu = LstMenuItem[defaultmenu];
             visible = true;
             isHiding = false;
         }
@@ -484,14 +484,12 @@ namespace welneza
                     change = true;
                 }
             }
-            if (haveSound)
+            if (change)
             {
-                if (change)
-                {
+                if (haveSound)
                     soundEffect.Play();
-                    if (menuChanged != null)
-                        menuChanged(selectedMenu.Texte, selectedMenu.Nom);
-                }
+                if (menuChanged != null)
+                    menuChanged(selectedMenu.Texte, selectedMenu.Nom);
             }
         }
 
