@@ -416,7 +416,7 @@ namespace dalvavia
         /// <param name="y2">y end</param>
         public void DrawLine(penStyle pen, int x1, int y1, int x2, int y2)
         {
-            spriteBatch.Draw(pixel, new Rectangle(x1, y1, Math.Abs(x2 - x1), Math.Abs(y2 - y1)), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)));
+            spriteBatch.Draw(pixel, new Rectangle(x1, y1, Math.Max(Math.Abs(x2 - x1), pen.size), Math.Max(Math.Abs(y2 - y1), pen.size)), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f));
         }
         /// <summary>
         /// Draw some texte on the screen
@@ -442,7 +442,7 @@ namespace dalvavia
                     break;
             }
             
-            spriteBatch.DrawString(police1, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
+            spriteBatch.DrawString(police1, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
         }
 
 
@@ -462,7 +462,7 @@ namespace dalvavia
                     break;
             }
 
-            spriteBatch.DrawString(police2, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
+            spriteBatch.DrawString(police2, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
         }
 
         public void DrawText3(string Texte, penStyle pen, int x, int y, Alignement align)
@@ -481,7 +481,7 @@ namespace dalvavia
                     break;
             }
 
-            spriteBatch.DrawString(police3, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
+            spriteBatch.DrawString(police3, Texte, new Vector2(x - deplacement.X, y - deplacement.Y), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f), 0.0f, new Vector2(0, 0), (float)pen.size, SpriteEffects.None, 0.5f);
         }
 
         /// <summary>
@@ -518,10 +518,10 @@ namespace dalvavia
         /// <param name="height">height of the rectangle</param>
         public void DrawRectangle(penStyle pen, int x, int y, int width, int height)
         {
-            spriteBatch.Draw(pixel, new Rectangle(x, y, pen.size, height), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)));
-            spriteBatch.Draw(pixel, new Rectangle(x, y, width, pen.size), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)));
-            spriteBatch.Draw(pixel, new Rectangle(x + width, y, pen.size, height + pen.size), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)));
-            spriteBatch.Draw(pixel, new Rectangle(x, y + height, width, pen.size), new Color((float)(pen.R / 255), (float)(pen.V / 255), (float)(pen.B / 255)));
+            spriteBatch.Draw(pixel, new Rectangle(x, y, pen.size, height), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f));
+            spriteBatch.Draw(pixel, new Rectangle(x, y, width, pen.size), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f));
+            spriteBatch.Draw(pixel, new Rectangle(x + width, y, pen.size, height + pen.size), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f));
+            spriteBatch.Draw(pixel, new Rectangle(x, y + height, width, pen.size), new Color(pen.R / 255f, pen.V / 255f, pen.B / 255f));
         }
 
         public void DrawSprite(string sprite, int x, int y, int width, int height)

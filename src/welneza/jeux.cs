@@ -151,7 +151,7 @@ namespace dalvavia
         }
         public static int Truncate(double val)
         {
-            string[] truncPartList = val.ToString().Replace(',', '.').Split('.');
+            string[] truncPartList = Math.Truncate(val).ToString().Replace(',', '.').Split('.');
             return Convert.ToInt16(truncPartList[0]);
         }
 

@@ -172,12 +172,8 @@ namespace Microsoft.Xna.Framework
         {
             base.Initialize();
             if (GraphicsDevice == null) return;
-            LoadGraphicsContent(true);
             LoadContent();
         }
-
-        /// <summary>XNA 1.0's way to load content, still called for components written for it.</summary>
-        protected virtual void LoadGraphicsContent(bool loadAllContent) { }
 
         protected virtual void LoadContent() { }
 

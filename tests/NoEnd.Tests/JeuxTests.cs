@@ -53,6 +53,28 @@ namespace NoEnd.Tests
         }
 
         [Fact]
+        public void TruncateGardeLaPartieEntiere()
+        {
+            // the countdown's last frames: tiny values written with an exponent
+            Assert.Equal(0, jeux.Truncate(1e-5f));
+            Assert.Equal(0, jeux.Truncate(2.5e-5));
+            Assert.Equal(2, jeux.Truncate(2.9));
+        }
+
+        [Fact]
+        public void UnTraitHorizontalALEpaisseurEtLaCouleurDuStylo()
+        {
+            Partie p = new Partie();
+            p.Images(1);
+            DrawingInterface dessin = Partie.Champ<DrawingInterface>(p.Jeu, "DrawingItfc");
+            dessin.StartDrawing();
+            dessin.DrawLine(new penStyle(255, 130, 0, 2), 100, 100, 300, 100);
+            dessin.EndDrawing();
+            System.Drawing.Color point = p.Jeu.GraphicsDevice.BackBuffer.GetPixel(200, 101);
+            Assert.Equal(new[] { 255, 130, 0 }, new int[] { point.R, point.G, point.B });
+        }
+
+        [Fact]
         public void LeSautPasseUnPicEtCoute30Points()
         {
             KeyValuePair<string, joueur> saut = Court("30.g.115", 80), plat = Court("30.s.115");

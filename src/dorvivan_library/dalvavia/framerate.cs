@@ -20,13 +20,10 @@ public class FrameRateCounter : Microsoft.Xna.Framework.DrawableGameComponent
     {
     }
 
-    protected override void LoadGraphicsContent(bool loadAllContent)
+    protected override void LoadContent()
     {
-        if (loadAllContent)
-        {
-            spriteBatch = new SpriteBatch(GraphicsDevice);
-            spriteFont = Game.Content.Load<SpriteFont>("police_menu_2");
-        }
+        spriteBatch = new SpriteBatch(GraphicsDevice);
+        spriteFont = Game.Content.Load<SpriteFont>("police_menu_2");
     }
 
     public override void Update(GameTime gameTime)
