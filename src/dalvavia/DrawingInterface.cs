@@ -246,7 +246,7 @@ namespace dalvavia
                 int arrg = jeux.Truncate((float)text / (float)intermed.Length);
                 intermed = intermed + arrg.ToString() + "1";
 
-                welneza.SHA1 SHA1 = new welneza.SHA1CryptoServiceProvider();
+                System.Security.Cryptography.SHA1 SHA1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
                 byte[] data = System.Text.Encoding.Default.GetBytes(intermed);
 
                 byte[] result = SHA1.ComputeHash(data);
