@@ -243,8 +243,8 @@ namespace dalvavia
                 string intermed;
                 intermed = text.ToString();
 
-                int arrg = jeux.Truncate((float)text / (float)intermed.Length);
-                intermed = intermed + arrg.ToString() + "1";
+                int quotient = jeux.Truncate((float)text / (float)intermed.Length);
+                intermed = intermed + quotient.ToString() + "1";
 
                 System.Security.Cryptography.SHA1 SHA1 = new System.Security.Cryptography.SHA1CryptoServiceProvider();
                 byte[] data = System.Text.Encoding.Default.GetBytes(intermed);
@@ -255,8 +255,8 @@ namespace dalvavia
                 {
                     texte = texte + System.String.Format("{0:x2}", b);
                 }
-                int jkj = jeux.GetRandom(0, 3);
-                switch (jkj)
+                int partie = jeux.GetRandom(0, 3);
+                switch (partie)
                 {
                     case 0:
                         return texte.Substring(1, 12);

@@ -23,7 +23,7 @@ namespace welneza
         private MenuClick menuClick;
         public int align = 0;
         //largeur fixe du menu glissant
-        protected const int FixedWith = 305;
+        protected const int FixedWidth = 305;
 
         protected System.Collections.Generic.Dictionary<string, menuItem> LstMenuItem = new System.Collections.Generic.Dictionary<string, menuItem>();
 
@@ -517,7 +517,7 @@ namespace welneza
             int screenWidth = width;
             int screenHeight = height;
 
-            int decalMax = FixedWith;
+            int decalMax = FixedWidth;
             int decalImg = System.Convert.ToInt32(decalMax * backgroundScale) + DrawingItfc.Xmargin + DrawingItfc.Xmargin169 * 2;
             if (texteDefilant != -1 && backgroundAlpha > 0.8f)
             {
@@ -551,7 +551,7 @@ namespace welneza
             }
 
             float heightSpace = backgroundbtn.Height;
-            float heightPublicity = (heightSpace) * LstMenuItem.Count;
+            float heightItems = (heightSpace) * LstMenuItem.Count;
             int indice = 0;
             int XSpace = 15;
             int ArrawSpace = 30;
@@ -563,7 +563,7 @@ namespace welneza
                 maxWidth = System.Math.Max(maxWidth, (int)Font1.MeasureString(ms.Texte).X);
             }
             int widthBackground = maxWidth+XSpace*2+30;
-            int heightBackground = (int)heightPublicity + XSpace * 2;
+            int heightBackground = (int)heightItems + XSpace * 2;
             int widthBackgroundE = (int)(widthBackground * backgroundScale);
             int heightBackgroundE = heightBackground;
             if (y - heightBackground / 2 < 0)
@@ -680,8 +680,8 @@ namespace welneza
                     Microsoft.Xna.Framework.Vector2 m2 = ToucheXbox.MeasureString(ms.ToucheRaccourci);
                     float scale = (Font1.LineSpacing / m2.X);
 
-                    float dool = (widthBackgroundE / 2) - XSpace;
-                    Microsoft.Xna.Framework.Vector2 pos2 = new Microsoft.Xna.Framework.Vector2(screenWidth - decalImg - dool,
+                    float decalTouche = (widthBackgroundE / 2) - XSpace;
+                    Microsoft.Xna.Framework.Vector2 pos2 = new Microsoft.Xna.Framework.Vector2(screenWidth - decalImg - decalTouche,
                                                         down);
                     ArrawSpace = XSpace + (int)(m2.X*scale);
                     Microsoft.Xna.Framework.Vector2 orig2 = new Microsoft.Xna.Framework.Vector2(m2.X / 2, m2.Y / 2 * backgroundScale);

@@ -59,10 +59,10 @@ namespace welneza
             int ecranY = DrawingItfc.Height;
 
             // le menu a une largeur fixe maximum
-            int methor = FixedWith;
+            int largeurFixe = FixedWidth;
             // mais peu varier en hauteur en fonction du nombre d'item dans le menu
 
-            int demiSortantDroite = System.Convert.ToInt32(methor * backgroundScale);
+            int demiSortantDroite = System.Convert.ToInt32(largeurFixe * backgroundScale);
             int blackwidth = demiSortantDroite+DrawingItfc.Xmargin+DrawingItfc.Xmargin169*2;
 
             
@@ -88,7 +88,6 @@ namespace welneza
 
 
             float longBtn = backgroundbtn.Height;
-            float longBtnmore = longBtn;
                             
             int nbBtnHeight = (int)(longBtn * LstMenuItem.Count / 5);
             int marginbordbtn=15;
@@ -115,19 +114,18 @@ namespace welneza
             Vector2 pos;
             float opacity;
 
-            int taillehAllBtnmore = maxLargeur + marginbordbtn * 2+30;
-            int taillevAllBtnmore = nbBtnHeight+marginbordbtn*2;
-            int bigbegin = (int)(taillehAllBtnmore * backgroundScale);//positionement du btn en mode fixe
-            int taillevAllBtnmoreCalc = taillevAllBtnmore;
+            int largeurMenu = maxLargeur + marginbordbtn * 2+30;
+            int hauteurMenu = nbBtnHeight+marginbordbtn*2;
+            int largeurAffichee = (int)(largeurMenu * backgroundScale);//positionement du btn en mode fixe
 
-            if (cy - taillevAllBtnmore / 2 < 0)
-                cy = cy + taillevAllBtnmore / 2;
-            if (cx - taillehAllBtnmore / 2 < 0)
-                cx = cx + taillehAllBtnmore / 2;
-            if (cy + taillevAllBtnmore / 2 > ecranY)
-                cy = cy - taillevAllBtnmore / 2;
-            if (cx + taillehAllBtnmore / 2 > ecranX)
-                cx = cx - taillehAllBtnmore / 2;
+            if (cy - hauteurMenu / 2 < 0)
+                cy = cy + hauteurMenu / 2;
+            if (cx - largeurMenu / 2 < 0)
+                cx = cx + largeurMenu / 2;
+            if (cy + hauteurMenu / 2 > ecranY)
+                cy = cy - hauteurMenu / 2;
+            if (cx + largeurMenu / 2 > ecranX)
+                cx = cx - largeurMenu / 2;
 
             ShowImageFond(ecranX, ecranY);
             //
@@ -141,7 +139,7 @@ namespace welneza
 
                 texte = traductionEngine.getTexte(Titre);
 
-                mybtnposy = cy - taillevAllBtnmoreCalc / 2 + longBtnmore / 2 - Font1.LineSpacing * 2;
+                mybtnposy = cy - hauteurMenu / 2 + longBtn / 2 - Font1.LineSpacing * 2;
 
                 Vector2 myposTitre = new Vector2(ecranX-blackwidth+background.Width + backgroundbtn.Width*5/2, mybtnposy);
 
@@ -151,25 +149,25 @@ namespace welneza
                       1);
             }
 
-            int al = 0;
-            int x = 0;
+            int colonne = 0;
+            int ligne = 0;
 
             Color mybtncol;
             // on affiche les boutons, cinq par ligne
             foreach (menuItem item in LstMenuItem.Values)
             {
-                al++;
+                colonne++;
                 texte = traductionEngine.getTexte(item.Texte);
-                mybtnposy = cy - taillevAllBtnmoreCalc / 2 + longBtnmore / 2 + longBtnmore * x + marginbordbtn;
+                mybtnposy = cy - hauteurMenu / 2 + longBtn / 2 + longBtn * ligne + marginbordbtn;
                 opacity = backgroundAlpha;
                 if (!item.enabled)
                     opacity *= 0.3f;
                 if (selectedMenu.Nom == item.Nom)
                 {
-                    spriteBatch.Draw(backgroundbtnsel, new Rectangle(ecranX - blackwidth + background.Width + (al - 1) * (backgroundbtn.Width), (int)mybtnposy, backgroundbtn.Width, backgroundbtn.Height), null, new Color(Color.White, opacity), 0, new Vector2(0, backgroundbtn.Height /2), SpriteEffects.None, 0.99f);
+                    spriteBatch.Draw(backgroundbtnsel, new Rectangle(ecranX - blackwidth + background.Width + (colonne - 1) * (backgroundbtn.Width), (int)mybtnposy, backgroundbtn.Width, backgroundbtn.Height), null, new Color(Color.White, opacity), 0, new Vector2(0, backgroundbtn.Height /2), SpriteEffects.None, 0.99f);
                 }
                 else
-                    spriteBatch.Draw(backgroundbtn, new Rectangle(ecranX - blackwidth + background.Width + (al-1)*(backgroundbtn.Width), (int)mybtnposy, backgroundbtn.Width, backgroundbtn.Height), null, new Color(Color.White, opacity), 0, new Vector2(0,backgroundbtn.Height / 2), SpriteEffects.None, 0.99f);
+                    spriteBatch.Draw(backgroundbtn, new Rectangle(ecranX - blackwidth + background.Width + (colonne-1)*(backgroundbtn.Width), (int)mybtnposy, backgroundbtn.Width, backgroundbtn.Height), null, new Color(Color.White, opacity), 0, new Vector2(0,backgroundbtn.Height / 2), SpriteEffects.None, 0.99f);
                 mybtncol = new Color(146, 146, 146);
                 if (item.hasPersonalColor)
                 {
@@ -201,21 +199,21 @@ namespace welneza
                 {
 
                     case 0:
-                        pos = new Vector2(ecranX - blackwidth + background.Width + (backgroundbtn.Width / 2) + (al - 1) * backgroundbtn.Width, mybtnposy);
+                        pos = new Vector2(ecranX - blackwidth + background.Width + (backgroundbtn.Width / 2) + (colonne - 1) * backgroundbtn.Width, mybtnposy);
 
                         spriteBatch.DrawString(Font1, texte, pos, mybtncol, 0,new Vector2(Font1.MeasureString(texte).X/2,Font1.LineSpacing / 2), 1, SpriteEffects.None, 1);
                         break;
                     case 1:
-                        pos = new Vector2(cx - bigbegin / 2 + marginbtntexte + ((al - 1) * (backgroundbtn.Width)), mybtnposy);
+                        pos = new Vector2(cx - largeurAffichee / 2 + marginbtntexte + ((colonne - 1) * (backgroundbtn.Width)), mybtnposy);
                         spriteBatch.DrawString(Font1, texte, pos, mybtncol, 0, new Vector2(0, Font1.LineSpacing / 2), (float)backgroundScale, SpriteEffects.None, 1);
 
                         break;
                 }
 
-                if (al > 4)
+                if (colonne > 4)
                 {
-                    al = 0;
-                    x++;
+                    colonne = 0;
+                    ligne++;
                 }
             }
 
