@@ -169,7 +169,6 @@ namespace dalvavia
                     }
                 }
 
-                int I = 0;
                 foreach (joueur j in Joueur)
                 {
                     if (!wait_joueur && showNiveau != 0)
@@ -240,7 +239,6 @@ namespace dalvavia
                                 // variation de déplacement bas
                                 j.score++;
                                 j.scoreBuffer++;
-                                I++;
                                 // si "encoursdesaut == 1" == pour petite déviation à l'arrivé en hauteur
                                 if (j.encoursdesaut == 1 && j.progdesaut <= etapeSaut)
                                 {

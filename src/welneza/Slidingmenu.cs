@@ -118,19 +118,19 @@ namespace welneza
             {
                 case "RT":
                     int max2 = System.Math.Min(selectedMenu.max,System.Math.Max(selectedMenu.min,GetIntValueMenu(selectedMenu.Nom) + (int)System.Math.Round(selectedMenu.max*0.1f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
                 case "RightShoulder":
                     max2 = System.Math.Min(selectedMenu.max, System.Math.Max(selectedMenu.min, GetIntValueMenu(selectedMenu.Nom) + (int)System.Math.Round(selectedMenu.max * 0.01f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
                 case "LT":
                     max2 = System.Math.Min(selectedMenu.max, System.Math.Max(selectedMenu.min, GetIntValueMenu(selectedMenu.Nom) - (int)System.Math.Round(selectedMenu.max * 0.1f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
                 case "LeftShoulder":
                     max2 = System.Math.Min(selectedMenu.max, System.Math.Max(selectedMenu.min, GetIntValueMenu(selectedMenu.Nom) - (int)System.Math.Round(selectedMenu.max * 0.01f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
             }
 
@@ -157,11 +157,11 @@ namespace welneza
             {
                 case "Right":
                     int max2 = System.Math.Min(selectedMenu.max, System.Math.Max(selectedMenu.min, GetIntValueMenu(selectedMenu.Nom) + (int)System.Math.Round(selectedMenu.max * 0.1f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
                 case "Left":
                     max2 = System.Math.Min(selectedMenu.max, System.Math.Max(selectedMenu.min, GetIntValueMenu(selectedMenu.Nom) - (int)System.Math.Round(selectedMenu.max * 0.1f)));
-                    ChangeValueMenuItem(selectedMenu.Nom, ((int)max2).ToString());
+                    ChangeValueMenuItem(selectedMenu.Nom, max2.ToString());
                     break;
             }
 
@@ -498,8 +498,8 @@ namespace welneza
             if (ImageFond != "" && ImageFondText != null)
             {
                 spriteBatch.Draw( ImageFondText, new Microsoft.Xna.Framework.Rectangle(
-                    (int)(screenWidth / 2),
-                    (int)(screenHeight / 2),
+                    screenWidth / 2,
+                    screenHeight / 2,
                     ImageFondText.Width,
                     ImageFondText.Height),
                     null, new Microsoft.Xna.Framework.Graphics.Color(Microsoft.Xna.Framework.Graphics.Color.White, backgroundAlpha), 0, new Microsoft.Xna.Framework.Vector2(ImageFondText.Width / 2, ImageFondText.Height / 2), Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0.99f);
@@ -522,7 +522,7 @@ namespace welneza
             if (texteDefilant != -1 && backgroundAlpha > 0.8f)
             {
                 string strHS= dalvavia.traductionEngine.getTexte(texteDefilant);
-                Microsoft.Xna.Framework.Vector2 posHS=new Microsoft.Xna.Framework.Vector2(screenWidth - texteDefilantScroll - decalImg + 20, (int)(height - DrawingItfc.Ymargin));
+                Microsoft.Xna.Framework.Vector2 posHS=new Microsoft.Xna.Framework.Vector2(screenWidth - texteDefilantScroll - decalImg + 20, height - DrawingItfc.Ymargin);
                 spriteBatch.DrawString(Font1, strHS, posHS,
                     Microsoft.Xna.Framework.Graphics.Color.White, 0, new Microsoft.Xna.Framework.Vector2(0, Font1.LineSpacing),
                     1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1f);
@@ -607,7 +607,7 @@ namespace welneza
                 string strtitre = dalvavia.traductionEngine.getTexte(Titre);
                 down = y - heightBackgroundE / 2 + heightSpace / 2 - Font1.LineSpacing *2;
                 Microsoft.Xna.Framework.Vector2 pos = new Microsoft.Xna.Framework.Vector2(
-                                                                            (int)(screenWidth - decalImg + background.Width+backgroundbtn.Width/2),
+                                                                            screenWidth - decalImg + background.Width+backgroundbtn.Width/2,
                                                                             down
                                                                             );
                 Microsoft.Xna.Framework.Vector2 m = Font1.MeasureString(strtitre);
@@ -633,7 +633,7 @@ namespace welneza
                     if (selectedMenu.Nom == ms.Nom)
                     {
                         spriteBatch.Draw(backgroundbtnsel, new Microsoft.Xna.Framework.Rectangle(
-                                        (int)(screenWidth - decalImg + background.Width),
+                                        screenWidth - decalImg + background.Width,
                                         (int)down,
                                         backgroundbtn.Width,
                                         backgroundbtn.Height),
@@ -644,7 +644,7 @@ namespace welneza
                     else
                     {
                         spriteBatch.Draw(backgroundbtn, new Microsoft.Xna.Framework.Rectangle(
-                                      (int)(screenWidth - decalImg + background.Width),
+                                      screenWidth - decalImg + background.Width,
                                       (int)down,
                                       backgroundbtn.Width,
                                       backgroundbtn.Height - 10),
@@ -666,7 +666,7 @@ namespace welneza
                     if (ms.image != -1)
                     {
                         spriteBatch.Draw(img, new Microsoft.Xna.Framework.Rectangle(
-                                                          (int)(screenWidth - decalImg + background.Width + backgroundbtn.Width / 2 - img.Width / 2),
+                                                          screenWidth - decalImg + background.Width + backgroundbtn.Width / 2 - img.Width / 2,
                                                           (int)down,
                                                           img.Width,
                                                           img.Height),
@@ -729,7 +729,7 @@ namespace welneza
                 {
                     switch(align){
                         case 0:
-                            pos = new Microsoft.Xna.Framework.Vector2((int)(screenWidth - decalImg + background.Width + backgroundbtn.Width / 2),
+                            pos = new Microsoft.Xna.Framework.Vector2(screenWidth - decalImg + background.Width + backgroundbtn.Width / 2,
                                                                  down);
                             if (text.Contains('|'))
                             {
@@ -804,7 +804,7 @@ namespace welneza
                         {
                             img = backgroundbtn3;
                         }
-                        pos = new Microsoft.Xna.Framework.Vector2((int)(screenWidth - decalImg + background.Width + backgroundbtn.Width / 2),
+                        pos = new Microsoft.Xna.Framework.Vector2(screenWidth - decalImg + background.Width + backgroundbtn.Width / 2,
                                                                  down);
 
                         string texteR = text.Substring(text.IndexOf(':') + 1).Trim();
@@ -859,7 +859,7 @@ namespace welneza
 
                 spriteBatch.Draw(spr, new Microsoft.Xna.Framework.Rectangle(
                                                       (DrawingItfc.Width - decalMax)/2 + DrawingItfc.Xmargin- DrawingItfc.Xmargin169,
-                                                      (int)(DrawingItfc.Height / 2),
+                                                      DrawingItfc.Height / 2,
                                                       spr.Width,
                                                       spr.Height),
                                                       null,

@@ -205,7 +205,7 @@ namespace welneza
                         break;
                     case 1:
                         pos = new Vector2(cx - largeurAffichee / 2 + marginbtntexte + ((colonne - 1) * (backgroundbtn.Width)), mybtnposy);
-                        spriteBatch.DrawString(Font1, texte, pos, mybtncol, 0, new Vector2(0, Font1.LineSpacing / 2), (float)backgroundScale, SpriteEffects.None, 1);
+                        spriteBatch.DrawString(Font1, texte, pos, mybtncol, 0, new Vector2(0, Font1.LineSpacing / 2), backgroundScale, SpriteEffects.None, 1);
 
                         break;
                 }

@@ -160,9 +160,7 @@ namespace welneza
                 if (iPlayerNumber == 1)
                 {
 
-                    bool playerOK = true;
-
-                    if (playerOK && m_PlayerNumber == PlayerIndex.One)
+                    if (m_PlayerNumber == PlayerIndex.One)
                     {
                         KeyboardState keyboard_player= Keyboard.GetState();
                        
@@ -233,10 +231,10 @@ namespace welneza
                         //en gros à chaque fois t’appuie sur une touche, la fonction est appelé
                         //en gros on s ’en fout de savoirs
                         //que la touche est maintenu enfoncé
-                        foreach (int element in keyboard_player.GetPressedKeys())
+                        foreach (Keys element in keyboard_player.GetPressedKeys())
                         {
 
-                            keyPressed(((Keys)element).ToString());
+                            keyPressed(element.ToString());
 
                         }
                         player_kb1 = keyboard_player;

@@ -137,7 +137,7 @@ namespace welneza
             };
 
             effectExplosion = new ParticleEffect[4];
-            for(int i=0;i<4;i++)     {
+            for(int i=0;i<effectExplosion.Length;i++)     {
                 effectExplosion[i] = new ParticleEffect();
             }
 
@@ -483,7 +483,7 @@ namespace welneza
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
             //Loading effects
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < effectExplosion.Length; i++)
             {
                 effectExplosion[i] = Content.Load<ParticleEffect>("particule\\BasicExplosion");
                 effectExplosion[i].LoadContent(Content);
@@ -1235,8 +1235,7 @@ namespace welneza
                 }
 
                 //on update tous les etats
-                gameResult result = new gameResult(-1);
-                result = j.update(deltaTime);
+                gameResult result = j.update(deltaTime);
                 //maintenant les mises a jours relatives a l'etat des joueurs
                 //est ce qu'un des joueur est perdant
                 if (result.perdant.Count > 0)
@@ -1420,7 +1419,7 @@ namespace welneza
                                 }
                             }
                         }
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < effectExplosion.Length; i++)
                         {
                             effectExplosion[i].Update(deltaTime);
                         }
