@@ -9,7 +9,7 @@ using Xunit;
 
 namespace NoEnd.Tests
 {
-    /// <summary>Jobs 1, 2, 3 and 10 to 12: start, saved settings, menus, music, rumble, FrameRateCounter.</summary>
+    /// <summary>Start, saved settings, menus, music and FrameRateCounter.</summary>
     public class DemarrageTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace NoEnd.Tests
 {
-    /// <summary>Jobs 6 and 7: survival and co-op, bought (the trial is turned off by the test), and the trial's answer.</summary>
+    /// <summary>Survival and co-op, bought (the trial is turned off by the test), and the trial's answer.</summary>
     public class MultiTests
     {
         /// <summary>From the home menu: Mode Multijoueur, then its mode (0 survival, 1 co-op).</summary>

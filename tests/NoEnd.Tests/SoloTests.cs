@@ -8,7 +8,7 @@ using Xunit;
 
 namespace NoEnd.Tests
 {
-    /// <summary>Jobs 4, 5, 8, 9 and 11: story, training, pause, options, rumble.</summary>
+    /// <summary>Story, training, pause, options and rumble.</summary>
     public class SoloTests
     {
         static Partie Histoire(bool essai, string config, params string[] cartesVides)
